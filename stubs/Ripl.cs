@@ -109,11 +109,10 @@ namespace Rendario.Imaging
                 int w = image.Descriptor.Width, h = image.Descriptor.Height;
                 int pw = 1 << (int)Math.Ceiling(Math.Log2(w)), ph = 1 << (int)Math.Ceiling(Math.Log2(h));
                 double[] wx = Window.BlackmanHarris(w), wy = Window.BlackmanHarris(h);
-                Complex[][] rows = new Complex[ph][];
-                for (int y = 0; y < ph; y++)
+                Complex[][] rows = Enumerable.Range(0, ph).Select(y => new Complex[pw]).ToArray();
+                for (int y = 0; y < h; y++)
                 {
-                    rows[y] = new Complex[pw];
-                    for (int x = 0; x < w && y < h; x++)
+                    for (int x = 0; x < w; x++)
                     {
                         rows[y][x] = image.Pixels[y * w + x] * wx[x] * wy[y];
                     }
