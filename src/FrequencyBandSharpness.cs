@@ -47,13 +47,11 @@ namespace RENDARIO.Applications.AIA.AutoFocus.SharpnessLib
 
             // initialize sum
             double vSum = 0.0;
-            double[] fp = new double[freqProfile.Length];
-            for (int i = 0; i < fp.Length; i++)
+            for (int i = 0; i < freqProfile.Length; i++)
             {
-                fp[i] = (double)freqProfile.GetValue(i);
                 if (i >= win1 && i <= win2)
                 {
-                    vSum += fp[i];
+                    vSum += freqProfile[i];
                 }
             }
 
