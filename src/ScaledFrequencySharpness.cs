@@ -44,7 +44,7 @@ namespace RENDARIO.Applications.AIA.AutoFocus.SharpnessLib
             // end than FrequencyBandSharpness.
             int win2 = freqProfile.Length / 2;
 
-            double maxVal = 0;
+            double totalSum = 0;
             double vSum = 0.0;
             double[] fp = new double[freqProfile.Length];
             for (int i = 0; i < fp.Length; i++)
@@ -53,7 +53,7 @@ namespace RENDARIO.Applications.AIA.AutoFocus.SharpnessLib
                 // weight 0.
                 fp[i] = freqProfile[i] * Math.Sqrt(i);
                 
-                maxVal += fp[i];
+                totalSum += fp[i];
                 if (i >= win1 && i <= win2)
                 {
                     vSum += fp[i];
@@ -63,9 +63,9 @@ namespace RENDARIO.Applications.AIA.AutoFocus.SharpnessLib
             // now get normalized values
             double normVal = 0;
             // Guards against division by zero, so a flat or empty profile scores 0.
-            if (maxVal > 0)
+            if (totalSum > 0)
             {
-                normVal = vSum / maxVal;
+                normVal = vSum / totalSum;
             }
 
             return normVal;
