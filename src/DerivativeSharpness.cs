@@ -56,11 +56,11 @@ namespace RENDARIO.Applications.AIA.AutoFocus.SharpnessLib
             double numPixels = derImage.Descriptor.Width * derImage.Descriptor.Height;
 
             // calculate image variance
-            double s = (sumSquare / numPixels) - (meanDerivative * meanDerivative);
+            double variance = (sumSquare / numPixels) - (meanDerivative * meanDerivative);
 
             // Variance as mean of squares minus squared mean; for example, responses 1 and 3 give
             // (1+9)/2 - 2*2 = 1.
-            return s;
+            return variance;
         }
 
     }
